@@ -95,9 +95,10 @@ namespace SoundHelperTests
         {
             string name = "gone" + Guid.NewGuid().ToString("N");
             string folder = Path.Combine(GlobalMemory.AppStartPath, "SoundFiles");
-            File.Copy(Path.Combine(folder, "元.wav"), Path.Combine(folder, name + ".wav"));
+            string recording = Path.Combine(folder, name + ".wav");
+            File.Copy(Path.Combine(folder, "元.wav"), recording);
             Assert.True(this.soundHelper.PlaySound(name));
-            File.Delete(Path.Combine(folder, name + ".wav"));
+            File.Delete(recording);
             return name;
         }
 
