@@ -56,6 +56,10 @@ namespace TeltaBex
             }
             catch (Exception e)
             {
+                if (synth != null)
+                {
+                    synth.Dispose();
+                }
                 SystemSpeechEnable = false;
                 GlobalParams.GlobalMemory.IsSoundTypeSystem = false;
 

@@ -5,7 +5,7 @@ using System;
 
 namespace System.Speech.Synthesis
 {
-    public class SpeechSynthesizer
+    public class SpeechSynthesizer : IDisposable
     {
         public int Rate { get; set; }
 
@@ -19,6 +19,10 @@ namespace System.Speech.Synthesis
         }
 
         public void SpeakAsyncCancelAll()
+        {
+        }
+
+        public void Dispose()
         {
         }
     }
