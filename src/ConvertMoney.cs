@@ -12,7 +12,7 @@ namespace TeltaBex
             _nString = _money.ToString(LookupText(238));
             // The check runs after formatting, but it only uses the decimal value. Capping at
             // 999,999,999,999.99 keeps the whole part to at most 12 digits, which is all
-            // CovertUp's three branches handle.
+            // ConvertUp's three branches handle.
             if (_money > 999999999999.99m)
             {
                 return LookupText(250);
@@ -22,15 +22,15 @@ namespace TeltaBex
             arrNumber = _nString.Split(new char[] { '.' });
             if (arrNumber.Length == 1)
             {
-                return CovertUp(_nString);
+                return ConvertUp(_nString);
             }
             else
             {
-                return CovertUp(arrNumber[0]) + CovertLower(arrNumber[1]);
+                return ConvertUp(arrNumber[0]) + ConvertLower(arrNumber[1]);
             }
         }
 
-        private string CovertUp(string o)
+        private string ConvertUp(string o)
         {
             string s = "";
             string str = "";
@@ -98,7 +98,7 @@ namespace TeltaBex
             /// </summary>
             /// <param name="o"></param>
             /// <returns></returns>
-        private string CovertLower(string o)
+        private string ConvertLower(string o)
         {
             string s = LookupText(384);
             // A one-digit fraction returns only that digit's word, without the separator text in
