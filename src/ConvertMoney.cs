@@ -105,15 +105,15 @@ namespace TeltaBex
             // s.
             if (o.Length == 1)
             {
-                s = ConvertRmb(o);
+                s = ConvertDigit(o);
                 return s;
             }
 
             // Only the first two fractional digits are read. Any further digits are ignored.
             string x = o.Substring(0, 1);
-            s = s + ConvertRmb(x);
+            s = s + ConvertDigit(x);
             x = o.Substring(1, 1);
-            s = s + ConvertRmb(x);
+            s = s + ConvertDigit(x);
 
             return s;
         }
@@ -124,7 +124,7 @@ namespace TeltaBex
 	 var _tempvar = o.Length;
      if (_tempvar == 1)
      {
-         s = ConvertRmb(o);
+         s = ConvertDigit(o);
 
      }
      else if (_tempvar == 2)
@@ -161,10 +161,10 @@ private string ConvertIntFour(string o)
       string c = o.Substring(2, 1);
       string d = o.Substring(3, 1);
       string x = "";
-      x = x + ConvertRmb(a) + LookupText(378);
-      x = x + ConvertRmb(b) + LookupText(372);
-      x = x + ConvertRmb(c) + LookupText(398);
-      x = x + ConvertRmb(d);
+      x = x + ConvertDigit(a) + LookupText(378);
+      x = x + ConvertDigit(b) + LookupText(372);
+      x = x + ConvertDigit(c) + LookupText(398);
+      x = x + ConvertDigit(d);
       x = x.Replace(LookupText(404), LookupText(312));
       x = x.Replace(LookupText(412), LookupText(312));
       x = x.Replace(LookupText(420), LookupText(312));
@@ -206,9 +206,9 @@ private string ConvertIntFour(string o)
         string x = o.Substring(1, 1);
          string  y = o.Substring(2, 1);
          string z = "";
-          z = z + ConvertRmb(s) + LookupText(372);
-          z = z + ConvertRmb(x) + LookupText(398);
-          z = z + ConvertRmb(y);
+          z = z + ConvertDigit(s) + LookupText(372);
+          z = z + ConvertDigit(x) + LookupText(398);
+          z = z + ConvertDigit(y);
           bool restZero = true;
           if (o.Length > 1)
           {
@@ -243,10 +243,10 @@ private string ConvertIntFour(string o)
       {
           string s = str.Substring(0, 1);
           string x = str.Substring(1, 1);
-          return ("" + ConvertRmb(s) + LookupText(398) + ConvertRmb(x)).Replace(LookupText(420), LookupText(312)).Replace(LookupText(304), LookupText(312));
+          return ("" + ConvertDigit(s) + LookupText(398) + ConvertDigit(x)).Replace(LookupText(420), LookupText(312)).Replace(LookupText(304), LookupText(312));
       }
 
-    private string ConvertRmb(string o)
+    private string ConvertDigit(string o)
         {
         string s = "";
             // Any string that is not a single digit 0–9 yields an empty string.
