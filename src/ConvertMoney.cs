@@ -121,23 +121,22 @@ namespace TeltaBex
  private string ConvertSection(string o)
  {
      string s = "";
-	 var _tempvar = o.Length;
-     if (_tempvar == 1)
+     if (o.Length == 1)
      {
          s = ConvertDigit(o);
 
      }
-     else if (_tempvar == 2)
+     else if (o.Length == 2)
      {
          s = Convert2Digit(o);
 
      }
-     else if (_tempvar == 3)
+     else if (o.Length == 3)
      {
          s = ConvertIntThree(o);
 
      }
-     else if (_tempvar == 4)
+     else if (o.Length == 4)
      {
          s = ConvertIntFour(o);
 
