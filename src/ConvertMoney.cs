@@ -152,7 +152,7 @@ namespace TeltaBex
       ///  for 4-digit integer    
       /// </summary>   
       /// <param name="o">int to handle</param>   
-      /// <returns>hangle string result</returns>  
+      /// <returns>handled string result</returns>  
 private string ConvertIntFour(string o)
  {
       string a = o.Substring(0, 1);
@@ -234,7 +234,7 @@ private string ConvertIntFour(string o)
       }   
       /// <summary>   
       ///  convert two-digit integer to chinese   
-      ///  for binary-number    
+      ///  for a two-digit integer
       /// </summary>   
       /// <param name="str">string to handle</param>  
       /// <returns></returns> 
