@@ -92,10 +92,10 @@ namespace TeltaBex
             // otherwise speech synthesis reads the text.
             if (GlobalStatic.Ins.SoundType == 0 || !GlobalMemory.IsSoundTypeSystem)
             {
-                string text = Path.Combine(this.soundFolder, str + this.soundExtension);
-                if (File.Exists(text))
+                string soundLocation = Path.Combine(this.soundFolder, str + this.soundExtension);
+                if (File.Exists(soundLocation))
                 {
-                    this.soundQueue.Enqueue(text);
+                    this.soundQueue.Enqueue(soundLocation);
                     this.signal.Set();
                     return true;
                 }
@@ -117,10 +117,10 @@ namespace TeltaBex
                 for (int i = 0; i < array.Length; i++)
                 {
                     char c = array[i];
-                    string soundLocation2 = Path.Combine(this.soundFolder, c.ToString() + this.soundExtension);
-                    if (File.Exists(soundLocation2))
+                    string soundLocation = Path.Combine(this.soundFolder, c.ToString() + this.soundExtension);
+                    if (File.Exists(soundLocation))
                     {
-                        this.soundQueue.Enqueue(soundLocation2);
+                        this.soundQueue.Enqueue(soundLocation);
                     }
                 }
                 // One Set after the whole chain is queued wakes the player once for all
@@ -156,10 +156,10 @@ namespace TeltaBex
         {
             if (GlobalStatic.Ins.IotSoundType == 0 || !GlobalMemory.IsSoundTypeSystem)
             {
-                string text = Path.Combine(this.soundFolder, str + this.soundExtension);
-                if (File.Exists(text))
+                string soundLocation = Path.Combine(this.soundFolder, str + this.soundExtension);
+                if (File.Exists(soundLocation))
                 {
-                    this.soundQueue.Enqueue(text);
+                    this.soundQueue.Enqueue(soundLocation);
                     this.signal.Set();
                     return true;
                 }
@@ -178,10 +178,10 @@ namespace TeltaBex
                 for (int i = 0; i < array.Length; i++)
                 {
                     char c = array[i];
-                    string soundLocation2 = Path.Combine(this.soundFolder, c.ToString() + this.soundExtension);
-                    if (File.Exists(soundLocation2))
+                    string soundLocation = Path.Combine(this.soundFolder, c.ToString() + this.soundExtension);
+                    if (File.Exists(soundLocation))
                     {
-                        this.soundQueue.Enqueue(soundLocation2);
+                        this.soundQueue.Enqueue(soundLocation);
                     }
                 }
                 this.signal.Set();
